@@ -1,42 +1,31 @@
 using AlneDex.Entities.Marketplace;
-using AlneDex.Entities.Marketplace.Common;
 using AlneDex.Entities.Marketplace.ProcedureTeams;
 using AlneDex.Entities.Marketplace.ProcedureProfile;
-using AlneDex.Entities.Marketplace.ProcedureProfile.Support;
 using AlneDex.Entities.Marketplace.References;
-using AlneDex.Loader.SupplierProfile.Entities;
-using AlneDex.ProcurementProcedureProfile.MetaModel.Enums;
-using AlneDex.ProcurementProcedureProfile.MetaModel.Types.BasicTypes;
-using AlneDex.ProcurementProcedureProfile.MetaModel.Types.ComplexTypes;
 using System.Collections.Generic;
 using System.Data.OleDb;
-using Vortal.CommonLibrary.BulkUpload;
-using Vortal.CommonLibrary.Common;
-using Vortal.CommonLibrary.Entities;
-using Vortal.CommonLibrary.Entities.Common;
+using Fenlalio.CommonLibrary.Common;
+using Fenlalio.CommonLibrary.Entities;
+using Fenlalio.CommonLibrary.Entities.Common;
 using System.Data.SqlClient;
-using AlneDex.Entities.Marketplace.CodelistAttributes;
-using AlneDex.Entities.Marketplace.Transaction;
-using AlneDex.Loader.Util;
-using AlneDex.Entities.Marketplace.Finding;
 
 namespace AlneDex.DataBase.Loader
 {
-    public partial class AlneDexDBLoader : Vortal.CommonLibrary.DBLoaderBase.AlneDexDBLoaderBase
+    public partial class AlneDexDBLoader : Fenlalio.CommonLibrary.DBLoaderBase.AlneDexDBLoaderBase
     {
         #region Teams
 
         /// <summary>
         /// Creates the buyer company's five default procedure teams, each owned by compRefBuyer,
         /// active, and holding exactly one role with no members. Returns them in creation order,
-        /// which matches the order of defaultTeamsIdsVortalConnect.
+        /// which matches the order of defaultTeamsIdsFenlalioConnect.
         /// </summary>
-        private EntityList<UsersGroup> LoadTeamVortalConnect()
+        private EntityList<UsersGroup> LoadTeamFenlalioConnect()
         {
             EntityList<UsersGroup> td = new EntityList<UsersGroup>();
             // Replaced on every call, so the id list only ever holds the teams from the latest run
             // of this method.
-            defaultTeamsIdsVortalConnect = new List<long>();
+            defaultTeamsIdsFenlalioConnect = new List<long>();
 
             //Juri
             juriTeam = new UsersGroup();
@@ -54,7 +43,7 @@ namespace AlneDex.DataBase.Loader
             juriTeam.Persist();
             td.Add(juriTeam);
             // Ids are added in the same order as td, so index i in both refers to the same team.
-            defaultTeamsIdsVortalConnect.Add(juriTeam.Id);
+            defaultTeamsIdsFenlalioConnect.Add(juriTeam.Id);
 
 
             //Gestao de Procedimento
@@ -69,7 +58,7 @@ namespace AlneDex.DataBase.Loader
             gestaoProcedimentoTeam.ActivationState = BaseStateEnum.Active;
             gestaoProcedimentoTeam.Persist();
             td.Add(gestaoProcedimentoTeam);
-            defaultTeamsIdsVortalConnect.Add(gestaoProcedimentoTeam.Id);
+            defaultTeamsIdsFenlalioConnect.Add(gestaoProcedimentoTeam.Id);
 
             //Publicadores
             creatorTeam = new UsersGroup();
@@ -81,7 +70,7 @@ namespace AlneDex.DataBase.Loader
             creatorTeam.ActivationState = BaseStateEnum.Active;
             creatorTeam.Persist();
             td.Add(creatorTeam);
-            defaultTeamsIdsVortalConnect.Add(creatorTeam.Id);
+            defaultTeamsIdsFenlalioConnect.Add(creatorTeam.Id);
 
             //Aprovadores
             approverTeam = new UsersGroup();
@@ -93,7 +82,7 @@ namespace AlneDex.DataBase.Loader
             approverTeam.ActivationState = BaseStateEnum.Active;
             approverTeam.Persist();
             td.Add(approverTeam);
-            defaultTeamsIdsVortalConnect.Add(approverTeam.Id);
+            defaultTeamsIdsFenlalioConnect.Add(approverTeam.Id);
 
             //Comprador
             buyerTeam = new UsersGroup();
@@ -105,7 +94,7 @@ namespace AlneDex.DataBase.Loader
             buyerTeam.ActivationState = BaseStateEnum.Active;
             buyerTeam.Persist();
             td.Add(buyerTeam);
-            defaultTeamsIdsVortalConnect.Add(buyerTeam.Id);
+            defaultTeamsIdsFenlalioConnect.Add(buyerTeam.Id);
             return td;
         }
         #endregion

@@ -11,7 +11,7 @@ using AlneDex.Entities.Marketplace.Helpers;
 using AlneDex.Entities.Marketplace.ProcedureTeams;
 using AlneDex.Entities.Marketplace.References;
 using AlneDex.Entities.Marketplace.TenderingSupport;
-using AlneDex.Entities.Marketplace.Vortalconnect;
+using AlneDex.Entities.Marketplace.Fenlalioconnect;
 using Fenlalio.CommonLibrary.BusinessTransactions;
 using Fenlalio.CommonLibrary.Collections;
 using Fenlalio.CommonLibrary.Common;

@@ -112,13 +112,13 @@ namespace AlneDex.DataBase.Loader
                         procedureTeamDocument.ProcedureMembers = new Fenlalio.CommonLibrary.Entities.EntityList<ProcedureTeamMember>();
                         // A separate document object is built for the supplier side because one
                         // document instance is never shared between the two teams. It is added
-                        // only when the profile document belongs to the supplier or to all.
+                        // only when the profile document belongs to the supplier or to both sides.
                         ProcedureTeamDocument procedureTeamDocument2 = new ProcedureTeamDocument();
                         procedureTeamDocument2.DocumentName = document.UniqueName;
                         procedureTeamDocument2.DocumentLabel = document.Label;
                         procedureTeamDocument2.ProcedureMembers = new Fenlalio.CommonLibrary.Entities.EntityList<ProcedureTeamMember>();
                         // CompareTo returning zero means the values are equal. A profile document
-                        // whose side is none of Buyer, Supplier or All is added to neither team.
+                        // whose side is none of Buyer, Supplier or Common is added to neither team.
                         if (document.BelongsTo.CompareTo(DocBelongsTo.Buyer) == 0)
                         {
                             procedureTeamDocument.BelongsTo = ProcedureOriginSideEnum.Buyer;
@@ -201,7 +201,7 @@ namespace AlneDex.DataBase.Loader
                             member5.PermissionLevel = 31;
                             member5.Label = userRefSupplierVC.DisplayName;
                         }
-                        else if (document.BelongsTo.CompareTo(DocBelongsTo.All) == 0)
+                        else if (document.BelongsTo.CompareTo(DocBelongsTo.Common) == 0)
                         {
                             // A document shared by both sides is added to both teams as two
                             // separate objects. The buyer copy gets the same members as a

@@ -7,7 +7,6 @@ using AlneDex.Entities.Marketplace.Administration;
 using AlneDex.Entities.Marketplace.ProcedureProfile;
 using AlneDex.Entities.Marketplace.ProcedureTeams;
 using AlneDex.Entities.Marketplace.References;
-using AlneDex.Entities.Marketplace.Tendering;
 using AlneDex.Entities.Marketplace.Workflow;
 using AlneDex.Services.Community.Contracts.Tendering;
 using AlneDex.Services.Community.Implementation.Tendering;
@@ -63,7 +62,7 @@ namespace AlneDex.DataBase.Loader
                                                                     }
                                                             },
                                                 OwnerCompany = compRefBuyer.Code,
-                                                ActivationState = BaseStateEnum.ACTIVE,
+                                                ActivationState = BaseStateEnum.Active,
                                             };
 
             // The team is persisted before the workflow is built because each task takes its owner
@@ -77,7 +76,7 @@ namespace AlneDex.DataBase.Loader
             /* OPEN WORKFLOW */
             openWorkflow = new ApprovalWorkflow
                                {
-                                   ActivationState = BaseStateEnum.ACTIVE,
+                                   ActivationState = BaseStateEnum.Active,
                                    Description = "Open Workflow",
                                    Name = "Open Workflow",
                                    OwnerCompany = compRefBuyer.Code,

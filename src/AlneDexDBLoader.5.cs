@@ -1,40 +1,13 @@
 using System;
-using AlneDex.Entities.Common;
-using AlneDex.Entities.Common.Audit;
-using AlneDex.Entities.Common.Converter;
 using AlneDex.Entities.Community;
-using AlneDex.Entities.Community.CompanyProfileTemplate;
-using AlneDex.Entities.Community.Peppol;
 using AlneDex.Entities.Marketplace;
 using AlneDex.Entities.Marketplace.DataSheet;
-using AlneDex.Entities.Marketplace.QualificationSystem;
-using AlneDex.Entities.Marketplace.Requirements;
 using AlneDex.Entities.Marketplace.TenderingSupport;
-using AlneDex.Entities.UAAA;
-using AlneDex.Entities.UAAA.Modules;
 using AlneDex.ProcurementProcedureProfile.MetaModel;
 using Fenlalio.CommonLibrary.DBLoaderBase;
 using Fenlalio.CommonLibrary.Entities;
-using ConversionFormatEnum = Fenlalio.CommonLibrary.Entities.ConversionFormatEnum;
-using AlneDex.Entities.Community.KafkaAuditData;
-using AlneDex.Entities.Community.Models;
-using AlneDex.Entities.Community.AlneDexSettings;
-using AlneDex.Entities.Marketplace.EventManagement;
-using AlneDex.Entities.Marketplace.EventManagement.FileSharingHelpers;
-using AlneDex.Entities.Marketplace.EventManagement.ProceduresTypes;
-using AlneDex.Services.Community.Contracts.Interfaces;
 using AlneDex.Services.Community.Implementation;
-using AlneDex.Entities.Community.Report;
-using AlneDex.Services.Community.Contracts.DataContracts;
-using AlneDex.Services.Community.Implementation.Core;
-using AlneDex.Entities.Marketplace.BidQuestionnaire;
-using TradeObjectContainer = AlneDex.Entities.Marketplace.NewProcumentProcedure.TradeObjectContainer;
-using TradeObject = AlneDex.Entities.Marketplace.NewProcumentProcedure.TradeObject;
-using AlneDex.Archive.Client.Models;
 using AlneDex.BLTemplate.Entities;
-using AlneDex.Entities.UAAA.Module;
-using AlneDex.ProcurementProcedureProfile.MetaModel.NWCommand;
-using AlneDex.ProcurementProcedureProfile.MetaModel.NWProcedureTypes;
 
 namespace AlneDex.DataBase.Loader
 {

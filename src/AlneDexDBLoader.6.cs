@@ -1,5 +1,6 @@
 using AlneDex.Entities.Marketplace;
 using AlneDex.Entities.Marketplace.TenderingSupport;
+using DataSheet = AlneDex.Entities.Marketplace.DataSheet;
 using Fenlalio.CommonLibrary.DBLoaderBase;
 
 namespace AlneDex.DataBase.Loader

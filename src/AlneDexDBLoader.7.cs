@@ -1,7 +1,6 @@
 using System;
 using Fenlalio.CommonLibrary.DBLoaderBase;
 using AlneDex.Entities.Marketplace;
-using AlneDex.Entities.Marketplace.Archive;
 using AlneDex.Services.Community.Contracts;
 using Marketplace = AlneDex.Entities.Marketplace;
 

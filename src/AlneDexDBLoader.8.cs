@@ -1,13 +1,9 @@
 using AlneDex.Archive.Client;
-using AlneDex.Entities.Marketplace.Adhoc;
 using AlneDex.Entities.Marketplace.TenderingSupport;
 using AlneDex.ProcurementProcedureProfile.MetaModel;
 using Fenlalio.CommonLibrary.Entities;
 using System;
 using System.IO;
-using AlneDex.Entities.Marketplace.Adhoc.Parameter;
-using AlneDex.Entities.Marketplace.GeneralSetup;
-using AlneDex.Entities.Marketplace.Features;
 using Fenlalio.CommonLibrary.DBLoaderBase;
 using AlneDex.Entities.Marketplace;
 using AlneDex.Entities.Marketplace.DataSheet;

@@ -49,7 +49,7 @@ namespace AlneDex.DataBase.Loader
 
                     ProcedureTeam supplierProcedureTeam = new ProcedureTeam();
 
-                    buyerProcedureTeam.BelongsTo = ProcedureOriginSideEnum.BUYER;
+                    buyerProcedureTeam.BelongsTo = ProcedureOriginSideEnum.Buyer;
                     buyerProcedureTeam.Name = "BuyerTeam1";
                     // Chained assignment sets both teams in one statement; the same holds for the
                     // procedure name, version and activation state below.
@@ -58,7 +58,7 @@ namespace AlneDex.DataBase.Loader
                     buyerProcedureTeam.OwnerCompany = compRefBuyer.Code;
                     buyerProcedureTeam.ProcedureUniqueName = supplierProcedureTeam.ProcedureUniqueName = c;
                     buyerProcedureTeam.ProcedureVersion = supplierProcedureTeam.ProcedureVersion = 1;
-                    buyerProcedureTeam.ActivationState = supplierProcedureTeam.ActivationState = BaseStateEnum.ACTIVE;
+                    buyerProcedureTeam.ActivationState = supplierProcedureTeam.ActivationState = BaseStateEnum.Active;
 
                     buyerProcedureTeam.ProcedureDocuments = new EntityList<ProcedureTeamDocument>();
                     buyerProcedureTeam.UsersGroupsIds = new Fenlalio.CommonLibrary.Entities.AggregationList();
@@ -66,7 +66,7 @@ namespace AlneDex.DataBase.Loader
                     // defaultTeam through UsersGroups.
                     buyerProcedureTeam.UsersGroups.Add(defaultTeam);
 
-                    supplierProcedureTeam.BelongsTo = ProcedureOriginSideEnum.SUPPLIER;
+                    supplierProcedureTeam.BelongsTo = ProcedureOriginSideEnum.Supplier;
                     supplierProcedureTeam.Name = "SupplierTeam1";
                     supplierProcedureTeam.Description = "Default Supplier Team";
                     supplierProcedureTeam.OwnerCompany = compRefSupplier.Code;
@@ -126,7 +126,7 @@ namespace AlneDex.DataBase.Loader
                             // lowest five bits all set.
                             buyerProcedureTeamMember.PermissionLevel = 0x1F;
                             procedureTeamDocument.ProcedureMembers.Add(buyerProcedureTeamMember);
-                            procedureTeamDocument.BelongsTo = ProcedureOriginSideEnum.BUYER;
+                            procedureTeamDocument.BelongsTo = ProcedureOriginSideEnum.Buyer;
                             buyerProcedureTeam.ProcedureDocuments.Add(procedureTeamDocument);
                         }
                         else if (da.BelongsTo.CompareTo(DocBelongsTo.Supplier) == 0)
@@ -136,7 +136,7 @@ namespace AlneDex.DataBase.Loader
                             supplierProcedureTeamMember.Label = userRefSupplier.DisplayName;
                             supplierProcedureTeamMember.PermissionLevel = 0x1F;
                             procedureTeamDocument2.ProcedureMembers.Add(supplierProcedureTeamMember);
-                            procedureTeamDocument2.BelongsTo = ProcedureOriginSideEnum.SUPPLIER;
+                            procedureTeamDocument2.BelongsTo = ProcedureOriginSideEnum.Supplier;
                             supplierProcedureTeam.ProcedureDocuments.Add(procedureTeamDocument2);
                         }
                         else if (da.BelongsTo.CompareTo(DocBelongsTo.Common) == 0)
@@ -146,7 +146,7 @@ namespace AlneDex.DataBase.Loader
                             buyerProcedureTeamMember.Label = defaultTeam.Name;
                             buyerProcedureTeamMember.PermissionLevel = 0x1F;
                             procedureTeamDocument.ProcedureMembers.Add(buyerProcedureTeamMember);
-                            procedureTeamDocument.BelongsTo = ProcedureOriginSideEnum.BUYER;
+                            procedureTeamDocument.BelongsTo = ProcedureOriginSideEnum.Buyer;
                             buyerProcedureTeam.ProcedureDocuments.Add(procedureTeamDocument);
 
                             supplierProcedureTeamMember.Key = userRefSupplier.Code;
@@ -154,7 +154,7 @@ namespace AlneDex.DataBase.Loader
                             supplierProcedureTeamMember.Label = userRefSupplier.DisplayName;
                             supplierProcedureTeamMember.PermissionLevel = 0x1F;
                             procedureTeamDocument2.ProcedureMembers.Add(supplierProcedureTeamMember);
-                            procedureTeamDocument2.BelongsTo = ProcedureOriginSideEnum.SUPPLIER;
+                            procedureTeamDocument2.BelongsTo = ProcedureOriginSideEnum.Supplier;
                             supplierProcedureTeam.ProcedureDocuments.Add(procedureTeamDocument2);
                         }
                     }

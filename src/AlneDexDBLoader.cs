@@ -10,7 +10,6 @@ using AlneDex.Entities.Marketplace.Helpers;
 using AlneDex.Entities.Marketplace.ProcedureProfile;
 using AlneDex.ProcurementProcedureProfile.MetaModel;
 using AlneDex.Services.Community.Contracts.Administration;
-using AlneDex.Services.Community.Contracts.Administration.Generated;
 using Fenlalio.CommonLibrary.BusinessTransactions;
 using Fenlalio.CommonLibrary.Collections;
 using Fenlalio.CommonLibrary.Common;
@@ -18,6 +17,7 @@ using Fenlalio.CommonLibrary.DBLoaderBase;
 using Fenlalio.CommonLibrary.Entities;
 using Fenlalio.CommonLibrary.Entities.Documents;
 using File = Fenlalio.CommonLibrary.Entities.Documents.File;
+using Document = Fenlalio.CommonLibrary.Entities.Documents.Document;
 
 namespace AlneDex.DataBase.Loader
 {

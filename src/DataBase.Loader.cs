@@ -6,34 +6,21 @@ namespace AlneDex.DataBase.Loader
     using System.IO;
     using Fenlalio.CommonLibrary.Collections;
     using Fenlalio.CommonLibrary.Common.SpecificFileTypes;
-    using Fenlalio.CommonLibrary.DataBaseLoaderGenerated;
     using System.Windows.Forms;
     using System;
     using AlneDex.Entities.Marketplace;
-    using AlneDex.Entities.Marketplace.Office;
     using AlneDex.Entities.Marketplace.ProcedureProfile;
     using AlneDex.Entities.Marketplace.TenderingSupport;
-    using AlneDex.Entities.Marketplace.ProcedureProfile.BusinessTransactions;
     using AlneDex.Entities.Marketplace.References;
-    using AlneDex.Entities.Marketplace.Logging;
-    using Fenlalio.CommonLibrary.Base.Generated;
-    using Fenlalio.CommonLibrary.Common.Enums;
-    using AlneDex.Entities.Marketplace.Procurement;
 
-    using Fenlalio.CommonLibrary.Base;
     using AlneDex.Entities.Marketplace.Workflow;
     using Fenlalio.CommonLibrary.DBLoaderBase;
     
     using AlneDex.Entities.Marketplace.ProcedureTeams;
-    using AlneDex.Entities.Marketplace.Workflow.BusinessTransactions;
-    using AlneDex.Entities.Marketplace.TenderingSupport.Evaluations.Match;
     using AlneDex.Entities.Marketplace.TenderingSupport.BusinessTransactions;
-    using AlneDex.Entities.Marketplace.ProcedureProfile.ProcurementDocs.BusinessTransactions;
 
-    using AlneDex.Entities.Marketplace.Workflow.BusinessTransactions.Generated;
     using Fenlalio.CommonLibrary.Common;
     
-    using Fenlalio.CommonLibrary.Common.Constants;
 
     public partial class AlneDexDBLoader : AlneDexDBLoaderBase
     {

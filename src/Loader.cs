@@ -1,8 +1,7 @@
 using AlneDex.DataBase.Loader;
-using Vortal.CommonLibrary.BusinessTransactions;
-using Vortal.CommonLibrary.Common;
-using Vortal.CommonLibrary.DBLoaderBase;
-using Vortal.CommonLibrary.Code.Common;
+using Fenlalio.CommonLibrary.BusinessTransactions;
+using Fenlalio.CommonLibrary.Common;
+using Fenlalio.CommonLibrary.DBLoaderBase;
 
 namespace AlneDex.DataBase.Loader
 {

@@ -1,0 +1,10 @@
+namespace AlneDex.Entities.Marketplace.DataSheet
+{
+    public enum DataSheetTemplateTypeEnum
+    {
+        FinancialType,
+        Finantial,
+        LineList,
+        CapacidadeTécnica
+    }
+}
