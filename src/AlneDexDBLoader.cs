@@ -170,11 +170,9 @@ namespace AlneDex.DataBase.Loader
             var files = Directory.GetFiles(ConfigurationManager.AppSettings[PROCEDURE_PROFILE_APP_SETTINGS_KEY_NAME], "*.xml");
             foreach (var file in files)
             {
-                // This keeps the file name without its directory and without the four-character
-                // ".xml" extension. For "C:\p\ABC_V2.xml" the last backslash is at 4, so it takes
-                // 7 characters from 5 and gives "ABC_V2". It assumes Windows separators and
-                // exactly ".xml".
-                profileCatalogsCodes.Add(file.Substring(file.LastIndexOf("\\") + 1, file.Length - file.LastIndexOf("\\") - 5));
+                // This keeps the file name without its directory and without its extension, so
+                // "C:\p\ABC_V2.xml" gives "ABC_V2", whatever the separator.
+                profileCatalogsCodes.Add(Path.GetFileNameWithoutExtension(file));
             }
 
 //#######  END PROCEDURE PROFILE CATALOGS IMPORT  #####

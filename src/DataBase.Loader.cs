@@ -157,10 +157,9 @@ namespace AlneDex.DataBase.Loader
                 string[] filePaths = Directory.GetFiles(ConfigurationManager.AppSettings[PROCEDURE_PROFILE_APP_SETTINGS_KEY_NAME], "*.xml");
                 foreach (string fileName in filePaths)
                 {
-                    // Strips the folder and the last four characters, so "C:\Profiles\Works.xml"
-                    // becomes "Works"; the "- 5" covers both the separator and the ".xml"
-                    // extension. This relies on the "*.xml" filter and on paths using backslashes.
-                    catalogNames.Add(fileName.Substring(fileName.LastIndexOf("\\")+1,fileName.Length-fileName.LastIndexOf("\\") - 5));
+                    // Keeps the file name without its folder and extension, so
+                    // "C:\Profiles\Works.xml" becomes "Works", whatever the separator.
+                    catalogNames.Add(Path.GetFileNameWithoutExtension(fileName));
                 }
             }
             LoadPPCatalogsEvolutives();
