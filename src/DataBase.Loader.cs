@@ -162,6 +162,17 @@ namespace AlneDex.DataBase.Loader
                     catalogNames.Add(Path.GetFileNameWithoutExtension(fileName));
                 }
             }
+            // The user and company come first, as every later part reads them; the teams and
+            // the workflow come before the procedure teams that name them, and the document
+            // references and statuses before the payment statuses that link them.
+            LoadUserAndCompany();
+            LoadTeam();
+            LoadOpenWorkflow();
+            LoadProcedureTeams(catalogNames);
+            LoadProcedureTeamsFenlalioConnect();
+            LoadDocumentReferences();
+            LoadStatus();
+            LoadPaymentStatus();
             LoadPPCatalogsEvolutives();
         }
 
