@@ -99,6 +99,7 @@ namespace Fenlalio.CommonLibrary.Entities
         private static readonly JsonSerializerSettings settings = new JsonSerializerSettings
         {
             TypeNameHandling = TypeNameHandling.Auto,
+            MetadataPropertyHandling = MetadataPropertyHandling.ReadAhead,
             ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
             SerializationBinder = new RegisteredTypesBinder(),
             Converters = { new StringEnumConverter() }
