@@ -1,21 +1,22 @@
 using System.Linq;
 using AlneDex.Entities.Community.Tendering;
 using AlneDex.Entities.Marketplace.ProcedureProfile;
+using Npgsql;
 using Xunit;
 
 namespace AlneDex.DataBase.Loader.Tests
 {
     public class EvolutiveDataTests
     {
-        private const string Catalogs = "type = 'AlneDex.Entities.Marketplace.ProcedureProfile.ProcedureProfileCatalog'";
-
         /// <summary>Runs a static load, then gives the latest catalog of the name that state and public flag.</summary>
         private static LoaderRun AfterStaticLoad(string uniqueName, string state, bool inPublicSearch)
         {
             var run = new LoaderRun().Loads("LoadStaticData");
             run.RunWell();
-            LoaderRun.Sql($"update entity set data = data || '{{\"State\": \"{state}\", \"DisplayInPublicSearch\": {inPublicSearch.ToString().ToLower()}}}' " +
-                          $"where id = (select max(id) from entity where {Catalogs} and data->>'UniqueName' = '{uniqueName}')");
+            LoaderRun.Sql("update entity set data = data || jsonb_build_object('State', @state, 'DisplayInPublicSearch', @inPublicSearch) " +
+                          "where id = (select max(id) from entity where type = @type and data->>'UniqueName' = @uniqueName)",
+                          new NpgsqlParameter("state", state), new NpgsqlParameter("inPublicSearch", inPublicSearch),
+                          new NpgsqlParameter("type", typeof(ProcedureProfileCatalog).FullName), new NpgsqlParameter("uniqueName", uniqueName));
             return run.Loads("LoadEvolutiveData");
         }
 

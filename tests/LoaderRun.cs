@@ -114,13 +114,16 @@ namespace AlneDex.DataBase.Loader.Tests
             Assert.True(Run() == 0, Output);
         }
 
-        public static void Sql(string sql)
+        public static void Sql(string sql, params NpgsqlParameter[] parameters)
         {
             using (var connection = new NpgsqlConnection(ConnectionString))
             {
                 connection.Open();
                 using (var command = new NpgsqlCommand(sql, connection))
+                {
+                    command.Parameters.AddRange(parameters);
                     command.ExecuteNonQuery();
+                }
             }
         }
 
