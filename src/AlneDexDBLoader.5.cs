@@ -113,6 +113,7 @@ namespace AlneDex.DataBase.Loader
             //Ativo Líquido
             var ativoQuestion = new SinglePriceQuestion()
             {
+                Id = BaseEntity.GenerateRandomId(),
                 Content = "Activo Líquido Total (AL)",
                 IsMandatory = true
             };

@@ -51,6 +51,8 @@ namespace AlneDex.DataBase.Loader.Tests
                 Assert.Equal(
                     new[] { "Capacidade Financeira", "Capacidade de Endividamento (CE)", "Autonomia Financeira (AF)", "Líquido Geral (LG)", "Volume de Negócios (VN)", "Resultado Líquido (RL)" },
                     Walk(containers[2]).Select(o => o.Title ?? o.Question.Content));
+                var financialQuestionIds = containers[0].Outlines.Where(o => o.Question != null).Select(o => o.Question.Id).ToList();
+                Assert.Equal(financialQuestionIds.Count, financialQuestionIds.Where(id => id != 0).Distinct().Count());
             }
         }
 
