@@ -193,24 +193,20 @@ namespace AlneDex.DataBase.Loader
             servicedescSecondContractoutline.BusinessItem = bustinessServicedescSecondContract;
             tcTemplate.Outlines.Add(servicedescSecondContractoutline);
 
-            Marketplace.TenderingSupport.SingleOpenQuestion startSecondContract = new Marketplace.TenderingSupport.SingleOpenQuestion();
+            Marketplace.TenderingSupport.SingleDateQuestion startSecondContract = new Marketplace.TenderingSupport.SingleDateQuestion();
             startSecondContract.Content = "Data início";
             startSecondContract.IsMandatory = true;
-            startSecondContract.AnswerMaxLength = 200;
-            startSecondContract.SingleLineAnswer = true;
-            Marketplace.TenderingSupport.BusinessItem bustinessstartSecondContract = Marketplace.TenderingSupport.SingleOpenQuestion.BuyerRepository.ConvertToBusinessItem(startSecondContract);
+            Marketplace.TenderingSupport.BusinessItem bustinessstartSecondContract = Marketplace.TenderingSupport.SingleDateQuestion.BuyerRepository.ConvertToBusinessItem(startSecondContract);
 
             Marketplace.TenderingSupport.BusinessItemOutline startSecondContractoutline = new Marketplace.TenderingSupport.BusinessItemOutline();
             startSecondContractoutline.Question = startSecondContract;
             startSecondContractoutline.BusinessItem = bustinessstartSecondContract;
             tcTemplate.Outlines.Add(startSecondContractoutline);
 
-            Marketplace.TenderingSupport.SingleOpenQuestion endSecondContract = new Marketplace.TenderingSupport.SingleOpenQuestion();
+            Marketplace.TenderingSupport.SingleDateQuestion endSecondContract = new Marketplace.TenderingSupport.SingleDateQuestion();
             endSecondContract.Content = "Data fim (se aplicável)";
             endSecondContract.IsMandatory = false;
-            endSecondContract.AnswerMaxLength = 200;
-            endSecondContract.SingleLineAnswer = true;
-            Marketplace.TenderingSupport.BusinessItem bustinessEndSecondContract = Marketplace.TenderingSupport.SingleOpenQuestion.BuyerRepository.ConvertToBusinessItem(endSecondContract);
+            Marketplace.TenderingSupport.BusinessItem bustinessEndSecondContract = Marketplace.TenderingSupport.SingleDateQuestion.BuyerRepository.ConvertToBusinessItem(endSecondContract);
 
             Marketplace.TenderingSupport.BusinessItemOutline EndecondContractoutline = new Marketplace.TenderingSupport.BusinessItemOutline();
             EndecondContractoutline.Question = endSecondContract;

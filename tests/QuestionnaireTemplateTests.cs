@@ -53,6 +53,8 @@ namespace AlneDex.DataBase.Loader.Tests
                     Walk(containers[2]).Select(o => o.Title ?? o.Question.Content));
                 var financialQuestionIds = containers[0].Outlines.Where(o => o.Question != null).Select(o => o.Question.Id).ToList();
                 Assert.Equal(financialQuestionIds.Count, financialQuestionIds.Where(id => id != 0).Distinct().Count());
+                Assert.All(containers.SelectMany(c => c.Outlines).Where(o => o.Question != null && o.Question.Content.StartsWith("Data ")),
+                           o => Assert.IsType<SingleDateQuestion>(o.Question));
             }
         }
 
