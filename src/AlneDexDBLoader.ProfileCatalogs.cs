@@ -98,15 +98,15 @@ namespace AlneDex.DataBase.Loader
 
             //#######  PROCEDURE TYPE VALIDATION CATALOG IMPORT  #####
 
-            var path1 = ConfigurationManager.AppSettings[PROCEDURE_TYPE_VALIDATIONS_APP_SETTINGS_KEY_NAME];
-				string procedureTypeValidationsNameFile = Path.GetFileName(path1);
+            var procedureTypeValidationsPath = ConfigurationManager.AppSettings[PROCEDURE_TYPE_VALIDATIONS_APP_SETTINGS_KEY_NAME];
+				string procedureTypeValidationsNameFile = Path.GetFileName(procedureTypeValidationsPath);
 				string procedureTypeValidationsDocumentFileId;
 				long procedureTypeValidationsDocumenteFileSize;
 				// This catalog is looked up by its file name, unlike the documents catalog, which
 				// is looked up by version.
 				ProcedureTypeValidationCatalog procedureTypeValidationCatalog = ProcedureTypeValidationCatalog.Repository.GetCurrentProcedureTypeValidationCatalog(procedureTypeValidationsNameFile);
 				if (procedureTypeValidationCatalog == null) procedureTypeValidationCatalog = new ProcedureTypeValidationCatalog();
-				StorePublicFileInArchive(procedureTypeValidationsNameFile, path1, out procedureTypeValidationsDocumentFileId, out procedureTypeValidationsDocumenteFileSize);
+				StorePublicFileInArchive(procedureTypeValidationsNameFile, procedureTypeValidationsPath, out procedureTypeValidationsDocumentFileId, out procedureTypeValidationsDocumenteFileSize);
 
 				var procedureTypeValidationCatalogDocument = new Document
 																				 {
@@ -184,7 +184,7 @@ namespace AlneDex.DataBase.Loader
             //##### END PERSIST TRANSLITERATION ########
 
             var defaultColor = Console.ForegroundColor;
-            foreach (var idx in profileCatalogsCodes)
+            foreach (var profileCatalogCode in profileCatalogsCodes)
             {
                 const string transactionType = "LoaderProcedureProfile";
                 ApplicationInfo applicationInfo = new ApplicationInfo { ClientApplicationName = CommonSettings.ApplicationName, ClientApplicationDateTime = DateTime.UtcNow };
@@ -196,7 +196,7 @@ namespace AlneDex.DataBase.Loader
 
                     try
                     {
-                        var fileName = idx + ".xml";
+                        var fileName = profileCatalogCode + ".xml";
                         var completeFileName = Path.Combine(ConfigurationManager.AppSettings[PROCEDURE_PROFILE_APP_SETTINGS_KEY_NAME], fileName);
 
                         var procedureProfileCatalog = new ProcedureProfileCatalog();
@@ -205,7 +205,7 @@ namespace AlneDex.DataBase.Loader
                         {
                             Console.Out.Write("PPC ");
                             Console.ForegroundColor = ConsoleColor.Yellow;
-                            Console.Out.Write(idx);
+                            Console.Out.Write(profileCatalogCode);
                             Console.ForegroundColor = defaultColor;
                             Console.Out.Write(" will not be imported, only VALIDATED. Validating... ");
                             using (var reader = System.IO.File.OpenRead(completeFileName))
@@ -231,36 +231,35 @@ namespace AlneDex.DataBase.Loader
                                 continue;
                             }
                         }
-                        Console.Out.Write($"Loading {idx} ..\n");
+                        Console.Out.Write($"Loading {profileCatalogCode} ..\n");
 
                         int? procedureProfileVersion = null;
-                        var procedureProfileName = idx;
+                        var procedureProfileName = profileCatalogCode;
                         // A name splits only when "_V" appears after position 0. "ABC_V2" becomes
                         // name "ABC" and version 2. Int32.Parse throws if the text after the last
                         // "_V" is not a number, for example "ABC_V2b", and that aborts the whole
                         // load.
-                        if (idx.LastIndexOf("_V") > 0)
+                        if (profileCatalogCode.LastIndexOf("_V") > 0)
                         {
-                            int version = idx.LastIndexOf("_V");
-                            var procedureProfileVer = idx.Substring(version + 2, idx.Length - version - 2);
+                            int indexOfVersion = profileCatalogCode.LastIndexOf("_V");
+                            var procedureProfileVer = profileCatalogCode.Substring(indexOfVersion + 2, profileCatalogCode.Length - indexOfVersion - 2);
                             procedureProfileVersion = Int32.Parse(procedureProfileVer);
                         
-                            Console.Out.WriteLine($"{idx} version : {procedureProfileVersion}\n");
-                            procedureProfileName = idx.Substring(0, version);
+                            Console.Out.WriteLine($"{profileCatalogCode} version : {procedureProfileVersion}\n");
+                            procedureProfileName = profileCatalogCode.Substring(0, indexOfVersion);
                         }
 
                         // A null version asks for the catalog by name only, and the first match is
                         // taken. When nothing matches, a new catalog is created further down.
                         procedureProfileCatalog = ProcedureProfileCatalog.Repository.GetProcedureProfileCatalogByName(procedureProfileName, procedureProfileVersion).FirstOrDefault();
 
-                        var fileToStoreInArchive = Path.Combine(ConfigurationManager.AppSettings[PROCEDURE_PROFILE_APP_SETTINGS_KEY_NAME], $"{idx}.xml");
 						string procedureProfileFileId;
 						long procedureProfileFileSize;
 			            byte[] fileContent = null;
 
 						// The bytes returned here are reused both to read the default language and
 						// for Create, so the file is not read from disk a second time.
-						StorePublicFileInArchive(fileName, fileToStoreInArchive, out procedureProfileFileId, out procedureProfileFileSize, out fileContent);
+						StorePublicFileInArchive(fileName, completeFileName, out procedureProfileFileId, out procedureProfileFileSize, out fileContent);
 						//End Download
 
 
@@ -323,14 +322,14 @@ namespace AlneDex.DataBase.Loader
 
                             if (String.IsNullOrEmpty(error))
                             {
-                                var TransliterationCollection = CreateProcedureProfileCatalogRevisionBusinessTransaction.ExtractTranslatorSentences(profile, CultureInfo.GetCultureInfo(profile.DefaultLanguageStringValue()), procedureProfileCatalog, procedureDocumentsCatalog);
+                                var translatorSentences = CreateProcedureProfileCatalogRevisionBusinessTransaction.ExtractTranslatorSentences(profile, CultureInfo.GetCultureInfo(profile.DefaultLanguageStringValue()), procedureProfileCatalog, procedureDocumentsCatalog);
                                 // Only the first default language seen for a profile name is kept,
                                 // and it is later used to persist every merged sentence set for
                                 // that name.
                                 defaultLanguageToProfile.AddIfNew(new KeyValuePair<string, string>(profile.Name, profile.DefaultLanguage.ToString()));
                                 if (TranslationToPersist.ContainsKey(profile.Name) == false)
                                 {
-                                    TranslationToPersist.Add(profile.Name, TransliterationCollection);
+                                    TranslationToPersist.Add(profile.Name, translatorSentences);
                                 }
                                 else
                                 {
@@ -341,7 +340,7 @@ namespace AlneDex.DataBase.Loader
                                     // from the file handled later, in directory order rather than
                                     // version order.
                                     TranslationToPersist[profile.Name] =
-                                                    TranslationToPersist[profile.Name].Union(TransliterationCollection)
+                                                    TranslationToPersist[profile.Name].Union(translatorSentences)
                                                             .GroupBy(d => d.Key).ToDictionary(d => d.Key, d => d.Last().Value);
                                 }
                                 listCatalogs.Add(procedureProfileCatalog);
