@@ -30,7 +30,7 @@ namespace AlneDex.DataBase.Loader
         /// </summary>
         private bool ShouldImportProcedureProfileCatalog(string ppcFile, Dictionary<string, bool> validMarkets)
         {
-            var skip = false;
+            var import = false;
             using (var fs = File.OpenRead(ppcFile))
             {
                 // Fragment conformance lets the file hold several top-level ProcedureProfile
@@ -64,7 +64,7 @@ namespace AlneDex.DataBase.Loader
                                         // Only the first MarketCode attribute counts; the loop
                                         // over further elements keeps running, so a later
                                         // ProcedureProfile can overwrite this result.
-                                        skip = validMarkets.ContainsKey(reader.Value);
+                                        import = validMarkets.ContainsKey(reader.Value);
                                         break;
                                     }
                                 }                            
@@ -73,7 +73,7 @@ namespace AlneDex.DataBase.Loader
                     }
                 }
             }
-            return skip;
+            return import;
         }
 
         private void LoadResourcesAssemblys()
@@ -82,11 +82,11 @@ namespace AlneDex.DataBase.Loader
             string path = System.Configuration.ConfigurationManager.AppSettings["ResourcesFolderLoader"];
             IEnumerable<string> files = Directory.EnumerateFiles(path, "*.resource", SearchOption.TopDirectoryOnly);
             List<string> assemblys = new List<string>();
-            foreach (var item in files)
+            foreach (var file in files)
             {
                 // The file name is appended to the folder with no separator, so
                 // ResourcesFolderLoader must end with a path separator.
-                Resource res = Resource.Deserialize(path + new FileInfo(item).Name);
+                Resource res = Resource.Deserialize(path + new FileInfo(file).Name);
                 if (res.ResourceItems != null && res.ResourceItems.Views != null)
                 {
                     foreach (ViewElement view in res.ResourceItems.Views)
@@ -96,12 +96,12 @@ namespace AlneDex.DataBase.Loader
                             {
                                 if (iAction.CreditQueueBasedOnAssembly != null)
                                 {
-                                    foreach (var item1 in iAction.CreditQueueBasedOnAssembly)
+                                    foreach (var queue in iAction.CreditQueueBasedOnAssembly)
                                     {
                                          // AddIfNew keeps each assembly name once, so an assembly
                                          // named by several actions or resource files is copied
                                          // and archived only once.
-                                         assemblys.AddIfNew(item1.Assembly.AssemblyName);    
+                                         assemblys.AddIfNew(queue.Assembly.AssemblyName);    
                                     }
                                
 
@@ -136,10 +136,10 @@ namespace AlneDex.DataBase.Loader
                 string md5 = BitConverter.ToString(MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(assembly))).Replace("-", "");
                 // The assembly must sit beside the running executable as name.dll; a missing file
                 // makes File.Copy throw and stops the remaining copies.
-                string path1 = AppDomain.CurrentDomain.BaseDirectory + assembly + ".dll";
+                string assemblyPath = AppDomain.CurrentDomain.BaseDirectory + assembly + ".dll";
                 // MagicBucket is joined by plain concatenation, so it must end with a separator;
                 // existing files are overwritten.
-                File.Copy(path1, System.Configuration.ConfigurationManager.AppSettings["MagicBucket"] + md5, true);
+                File.Copy(assemblyPath, System.Configuration.ConfigurationManager.AppSettings["MagicBucket"] + md5, true);
                 AlneDex.Archive.Client.ClientArchive archiveAgent = new AlneDex.Archive.Client.ClientArchive();
                 archiveAgent.StoreAssembly(assembly);
             }
@@ -151,7 +151,6 @@ namespace AlneDex.DataBase.Loader
             // Registers the assembly holding BusinessItemOutlineContainer with the deserializer
             // before any entity is read.
             BaseEntityDeserializer.AddAssemblyTypes(typeof(BusinessItemOutlineContainer).Assembly);
-            string filePath = LOCAL_PROPERTIES_FILE_PATH;
             XmlDocument localPropertyDocument = new XmlDocument();
             XmlNodeList userLogin = null;
             XmlNodeList companyCode = null;
@@ -160,7 +159,7 @@ namespace AlneDex.DataBase.Loader
             {
              // Any failure to load or query the properties file is caught, and the system user and
              // company codes remain the defaults.
-             localPropertyDocument.Load(filePath);
+             localPropertyDocument.Load(LOCAL_PROPERTIES_FILE_PATH);
               // Takes the first project element; a document without one throws here and falls back
               // to the defaults as well.
               userLogin = localPropertyDocument.SelectNodes("project")[0].SelectNodes("property[@name='loginname']");
