@@ -41,9 +41,9 @@ namespace AlneDex.DataBase.Loader
                 cudProcedureTeamBusinessTransaction.Input = new CUDProcedureTeamBusinessTransactionInput();
                 cudProcedureTeamBusinessTransaction.Input.EntitiesToCreate = new CustomList<ProcedureTeam>();
 
-                foreach (string c in catalogNames)
+                foreach (string catalogName in catalogNames)
                 {
-                    Console.Out.Write($"Loading Teams: {c} ..");
+                    Console.Out.Write($"Loading Teams: {catalogName} ..");
 
                     ProcedureTeam buyerProcedureTeam = new ProcedureTeam();
 
@@ -56,7 +56,7 @@ namespace AlneDex.DataBase.Loader
                     buyerProcedureTeam.Default = supplierProcedureTeam.Default = true;
                     buyerProcedureTeam.Description = "Default Buyer Team";
                     buyerProcedureTeam.OwnerCompany = compRefBuyer.Code;
-                    buyerProcedureTeam.ProcedureUniqueName = supplierProcedureTeam.ProcedureUniqueName = c;
+                    buyerProcedureTeam.ProcedureUniqueName = supplierProcedureTeam.ProcedureUniqueName = catalogName;
                     buyerProcedureTeam.ProcedureVersion = supplierProcedureTeam.ProcedureVersion = 1;
                     buyerProcedureTeam.ActivationState = supplierProcedureTeam.ActivationState = BaseStateEnum.Active;
 
@@ -73,40 +73,40 @@ namespace AlneDex.DataBase.Loader
                     supplierProcedureTeam.ProcedureDocuments = new EntityList<ProcedureTeamDocument>();
 
                     int? catalogVersion = null;
-                    string newCatalogName = c;
+                    string newCatalogName = catalogName;
                     // A name like "Tender_V2" splits into catalog "Tender" and version 2. The
                     // check is "> 0", so a name that starts with "_V" is treated as unversioned
                     // and looked up whole.
-                    if (c.IndexOf("_V") > 0)
+                    if (catalogName.IndexOf("_V") > 0)
                     {
-                        int indexOfVersion = c.IndexOf("_V");
+                        int indexOfVersion = catalogName.IndexOf("_V");
                         // Everything after the first "_V" must parse as an int. "Tender_V2b" or a
                         // trailing "_V" makes int.Parse throw and stops the whole load before
                         // anything is saved.
-                        string version = c.Substring(indexOfVersion + 2, c.Length - indexOfVersion - 2);
+                        string version = catalogName.Substring(indexOfVersion + 2, catalogName.Length - indexOfVersion - 2);
                         catalogVersion = int.Parse(version);
-                        Console.Out.Write($"{c} version : {catalogVersion}\n");
-                        newCatalogName = c.Substring(0, indexOfVersion);
+                        Console.Out.Write($"{catalogName} version : {catalogVersion}\n");
+                        newCatalogName = catalogName.Substring(0, indexOfVersion);
                     }
 
                     // Takes the first match only, and throws if no catalog has this name. The
                     // lookup uses the name without its version suffix, while the teams keep the
-                    // full name c and ProcedureVersion stays 1.
-                    ProcedureProfileCatalog p1 = ProcedureProfileCatalog.Repository.GetProcedureProfileCatalogByName(newCatalogName)[0];
+                    // full name catalogName and ProcedureVersion stays 1.
+                    ProcedureProfileCatalog catalog = ProcedureProfileCatalog.Repository.GetProcedureProfileCatalogByName(newCatalogName)[0];
 
-                    foreach (AlneDex.ProcurementProcedureProfile.MetaModel.Document da in p1.MetaModel.Documents)
+                    foreach (AlneDex.ProcurementProcedureProfile.MetaModel.Document document in catalog.MetaModel.Documents)
                     {
                         ProcedureTeamDocument procedureTeamDocument = new ProcedureTeamDocument();
-                        procedureTeamDocument.DocumentName = da.UniqueName;
-                        procedureTeamDocument.DocumentLabel = da.Label;
+                        procedureTeamDocument.DocumentName = document.UniqueName;
+                        procedureTeamDocument.DocumentLabel = document.Label;
                         procedureTeamDocument.ProcedureMembers = new EntityList<ProcedureTeamMember>();
 
                         // Each side gets its own document instance, so a Common document appears
                         // once in the buyer team and once in the supplier team as separate
                         // entities.
                         ProcedureTeamDocument procedureTeamDocument2 = new ProcedureTeamDocument();
-                        procedureTeamDocument2.DocumentName = da.UniqueName;
-                        procedureTeamDocument2.DocumentLabel = da.Label;
+                        procedureTeamDocument2.DocumentName = document.UniqueName;
+                        procedureTeamDocument2.DocumentLabel = document.Label;
                         procedureTeamDocument2.ProcedureMembers = new EntityList<ProcedureTeamMember>();
 
                         ProcedureTeamMember buyerProcedureTeamMember = new ProcedureTeamMember();
@@ -115,7 +115,7 @@ namespace AlneDex.DataBase.Loader
                         // A document is attached to a team only when it belongs to Buyer, Supplier
                         // or Common. Any other value leaves both new documents unused, so the
                         // document goes to neither team.
-                        if (da.BelongsTo.CompareTo(DocBelongsTo.Buyer) == 0)
+                        if (document.BelongsTo.CompareTo(DocBelongsTo.Buyer) == 0)
                         {
                             buyerProcedureTeamMember.Key = defaultTeam.UniqueIdentifier;
                             // KeyType "3" goes with a team identifier as Key, and KeyType "0" with
@@ -129,7 +129,7 @@ namespace AlneDex.DataBase.Loader
                             procedureTeamDocument.BelongsTo = ProcedureOriginSideEnum.Buyer;
                             buyerProcedureTeam.ProcedureDocuments.Add(procedureTeamDocument);
                         }
-                        else if (da.BelongsTo.CompareTo(DocBelongsTo.Supplier) == 0)
+                        else if (document.BelongsTo.CompareTo(DocBelongsTo.Supplier) == 0)
                         {
                             supplierProcedureTeamMember.Key = userRefSupplier.Code;
                             supplierProcedureTeamMember.KeyType = "0";
@@ -139,7 +139,7 @@ namespace AlneDex.DataBase.Loader
                             procedureTeamDocument2.BelongsTo = ProcedureOriginSideEnum.Supplier;
                             supplierProcedureTeam.ProcedureDocuments.Add(procedureTeamDocument2);
                         }
-                        else if (da.BelongsTo.CompareTo(DocBelongsTo.Common) == 0)
+                        else if (document.BelongsTo.CompareTo(DocBelongsTo.Common) == 0)
                         {
                             buyerProcedureTeamMember.Key = defaultTeam.UniqueIdentifier;
                             buyerProcedureTeamMember.KeyType = "3";
@@ -163,19 +163,19 @@ namespace AlneDex.DataBase.Loader
                     // Only the buyer team gets workflow hooks; the supplier team's
                     // ApprovalWorkflowHooks is never assigned here.
                     buyerProcedureTeam.ApprovalWorkflowHooks = new EntityList<AlneDex.Entities.Marketplace.Workflow.ProcedureWorkflowHook>();
-                    foreach (AlneDex.ProcurementProcedureProfile.MetaModel.ApprovalWorkflow ap1 in p1.MetaModel.Workflows)
+                    foreach (AlneDex.ProcurementProcedureProfile.MetaModel.ApprovalWorkflow workflow in catalog.MetaModel.Workflows)
                     {
                         // Matches by prefix, so every workflow whose unique name starts with
                         // "OpenProcedureInbox" gets a hook, and all of them point to the same
                         // openWorkflow.
-                        if (ap1.UniqueName.StartsWith("OpenProcedureInbox"))
+                        if (workflow.UniqueName.StartsWith("OpenProcedureInbox"))
                         {
                             buyerProcedureTeam.ApprovalWorkflowHooks.Add(new AlneDex.Entities.Marketplace.Workflow.ProcedureWorkflowHook()
                             {
-                                AllowFreeSkeleton = ap1.SkeletonList != null ? ap1.SkeletonList.AllowFreeSkeleton : false,
-                                ProcedureHookName = ap1.UniqueName,
-                                ProcedureHookLabel = ap1.Label,
-                                ProcedureHookType = ap1.HookType.ToString(),
+                                AllowFreeSkeleton = workflow.SkeletonList != null ? workflow.SkeletonList.AllowFreeSkeleton : false,
+                                ProcedureHookName = workflow.UniqueName,
+                                ProcedureHookLabel = workflow.Label,
+                                ProcedureHookType = workflow.HookType.ToString(),
                                 Workflow = openWorkflow,
                                 SkeletonList = new EntityList<AlneDex.Entities.Marketplace.Workflow.ProcedureWorkflowHookSkeleton>()
                             });
