@@ -22,7 +22,7 @@ namespace AlneDex.DataBase.Loader
         /// </summary>
         private EntityList<UsersGroup> LoadTeamFenlalioConnect()
         {
-            EntityList<UsersGroup> td = new EntityList<UsersGroup>();
+            EntityList<UsersGroup> teams = new EntityList<UsersGroup>();
             // Replaced on every call, so the id list only ever holds the teams from the latest run
             // of this method.
             defaultTeamsIdsFenlalioConnect = new List<long>();
@@ -41,8 +41,8 @@ namespace AlneDex.DataBase.Loader
             // Persist must run before the id is read below; the id recorded for later use comes
             // from this save.
             juriTeam.Persist();
-            td.Add(juriTeam);
-            // Ids are added in the same order as td, so index i in both refers to the same team.
+            teams.Add(juriTeam);
+            // Ids are added in the same order as teams, so index i in both refers to the same team.
             defaultTeamsIdsFenlalioConnect.Add(juriTeam.Id);
 
 
@@ -57,7 +57,7 @@ namespace AlneDex.DataBase.Loader
             gestaoProcedimentoTeam.OwnerCompany = compRefBuyer.Code;
             gestaoProcedimentoTeam.ActivationState = BaseStateEnum.Active;
             gestaoProcedimentoTeam.Persist();
-            td.Add(gestaoProcedimentoTeam);
+            teams.Add(gestaoProcedimentoTeam);
             defaultTeamsIdsFenlalioConnect.Add(gestaoProcedimentoTeam.Id);
 
             //Publicadores
@@ -69,7 +69,7 @@ namespace AlneDex.DataBase.Loader
             creatorTeam.OwnerCompany = compRefBuyer.Code;
             creatorTeam.ActivationState = BaseStateEnum.Active;
             creatorTeam.Persist();
-            td.Add(creatorTeam);
+            teams.Add(creatorTeam);
             defaultTeamsIdsFenlalioConnect.Add(creatorTeam.Id);
 
             //Aprovadores
@@ -81,7 +81,7 @@ namespace AlneDex.DataBase.Loader
             approverTeam.OwnerCompany = compRefBuyer.Code;
             approverTeam.ActivationState = BaseStateEnum.Active;
             approverTeam.Persist();
-            td.Add(approverTeam);
+            teams.Add(approverTeam);
             defaultTeamsIdsFenlalioConnect.Add(approverTeam.Id);
 
             //Comprador
@@ -93,9 +93,9 @@ namespace AlneDex.DataBase.Loader
             buyerTeam.OwnerCompany = compRefBuyer.Code;
             buyerTeam.ActivationState = BaseStateEnum.Active;
             buyerTeam.Persist();
-            td.Add(buyerTeam);
+            teams.Add(buyerTeam);
             defaultTeamsIdsFenlalioConnect.Add(buyerTeam.Id);
-            return td;
+            return teams;
         }
         #endregion
     }
