@@ -198,17 +198,17 @@ namespace AlneDex.DataBase.Loader
 
         /// <summary>
         /// Reads the whole file into memory and hands the bytes to the archive, so memory use grows
-        /// with file size. fileSize is the byte count, for example 2048 for a 2 KB file. fileHash
-        /// is the value the archive returns for the stored file.
+        /// with file size. fileSize is the byte count, for example 2048 for a 2 KB file. fileId
+        /// is the id the archive returns for the stored file.
         /// </summary>
-        private void StoreFileInArchive(string fileName, string filePath, out string fileHash, out long fileSize)
+        private void StoreFileInArchive(string fileName, string filePath, out string fileId, out long fileSize)
         {
             byte[] documentFileStreamBuffer = File.ReadAllBytes(filePath);
             // A new archive client is created on every call, and nothing is shared between stores.
             ClientArchive client = new ClientArchive();
 
             fileSize = documentFileStreamBuffer.LongLength;
-            fileHash = client.StoreFileFromByteArr(fileName, documentFileStreamBuffer);
+            fileId = client.StoreFileFromByteArr(fileName, documentFileStreamBuffer);
         }
 
         /// <summary>
@@ -216,22 +216,22 @@ namespace AlneDex.DataBase.Loader
         /// it read, so the caller can use the content without reading the file from disk a second
         /// time.
         /// </summary>
-        private void StorePublicFileInArchive(string fileName, string filePath, out string fileHash, out long fileSize, out byte[] documentFileStreamBuffer)
+        private void StorePublicFileInArchive(string fileName, string filePath, out string fileId, out long fileSize, out byte[] documentFileStreamBuffer)
         {
             documentFileStreamBuffer = File.ReadAllBytes(filePath);
             ClientArchive client = new ClientArchive();
 
             fileSize = documentFileStreamBuffer.LongLength;
-            fileHash = client.StorePublicFileFromByteArr(fileName, documentFileStreamBuffer);
+            fileId = client.StorePublicFileFromByteArr(fileName, documentFileStreamBuffer);
         }
 
         /// <summary>
-        /// Overload for callers that only need the hash and size. The buffer is discarded.
+        /// Overload for callers that only need the id and size. The buffer is discarded.
         /// </summary>
-        private void StorePublicFileInArchive(string fileName, string filePath, out string fileHash, out long fileSize)
+        private void StorePublicFileInArchive(string fileName, string filePath, out string fileId, out long fileSize)
         {
 
-            StorePublicFileInArchive(fileName,filePath,out fileHash,out fileSize,out _);
+            StorePublicFileInArchive(fileName,filePath,out fileId,out fileSize,out _);
         }
     }
 }
