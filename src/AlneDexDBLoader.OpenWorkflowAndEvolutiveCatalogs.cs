@@ -289,8 +289,7 @@ namespace AlneDex.DataBase.Loader
                     {
                         var msg = new CUDPPCatalogRequestMessage(this);
 
-                        var ents = new PPCatalogCUDListDataContract();
-                        ents = TenderingServiceAdapter.Transform(entityToCreate);
+                        var ents = TenderingServiceAdapter.Transform(entityToCreate);
 
                         // The converted catalogues are sent as EntitiesToUpdate taken from
                         // ExistingEntities, so the community service receives them through its
